@@ -115,6 +115,17 @@ public class PlayerControls : MonoBehaviour
         blurParticles.SetActive(false);
     }
 
+    void ReduceBlurBar()
+    {
+        blurBar.GetComponent<Image>().fillAmount -= 0.1f;
+        blurBool = false;
+
+        if (blurBar.GetComponent<Image>().fillAmount <= 0)
+        {
+            FinishBlur();
+        }
+    }
+
     IEnumerator SlowMotionWait()
     {
         yield return new WaitForSeconds(2f);
