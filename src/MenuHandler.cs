@@ -9,7 +9,7 @@ public class MenuHandler : MonoBehaviour
     public GameObject exitScreen;
     public GameObject levelScreen;
     public GameObject loading;
-    public static int levelIndex = 0;
+    public static int levelIndex = 1;
     public static bool survivalMode;
     public GameObject settings;
     public static float volumeValue;
@@ -135,6 +135,7 @@ public class MenuHandler : MonoBehaviour
 
             case "Survive":
                 survivalMode = true;
+                levelIndex = 11;
                 loading.SetActive(true);
                 levelScreen.SetActive(false);
                 break;
