@@ -209,7 +209,8 @@ public class GameTests
     [InlineData(5, 8)]
     public void LaterCutScenesShowLoadingOnTime(int level, float seconds)
     {
-        Open("CutScene", level);
+        Open("Menu", prefs: ("Levels Unlocked", level));
+        Do("click Play", "click Next", "click Level " + level, "wait 0.02");
         Assert.True(On("Cut Scene " + level));
         Do("wait " + (seconds - 0.1f));
         Assert.False(On("Loading"));
