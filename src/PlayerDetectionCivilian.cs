@@ -28,7 +28,7 @@ public class PlayerDetectionCivilian : MonoBehaviour
             enemy.transform.LookAt(goku.transform);
             if (Vector3.Distance(enemy.transform.position, goku.transform.position) > 1f)
             {
-                enemy.transform.position = Vector3.MoveTowards(enemy.transform.position, goku.transform.position, 0.09f);
+                enemy.transform.position = Vector3.MoveTowards(enemy.transform.position, goku.transform.position, 4.5f * Time.deltaTime);
                 if (enemy.GetComponent<Animator>().GetBool("Walking") == false)
                 {
                     enemy.GetComponent<Animator>().SetBool("Walking", true);

@@ -28,7 +28,7 @@ public class PlayerDetectionSuperhero : MonoBehaviour
             enemy.transform.LookAt(goku.transform);
             if (Vector3.Distance(enemy.transform.position, goku.transform.position) > 2.5f)
             {
-                enemy.transform.position = Vector3.MoveTowards(enemy.transform.position, goku.transform.position, 0.05f);
+                enemy.transform.position = Vector3.MoveTowards(enemy.transform.position, goku.transform.position, 2.5f * Time.deltaTime);
 
                 if (enemy.GetComponent<Animator>().GetBool("Walking") == false)
                 {

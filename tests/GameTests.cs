@@ -475,10 +475,13 @@ public class GameTests
     public void PauseFreezesPlayAndSetsTheVolume()
     {
         Open("Game", 2);
-        Do("click Objective Next", "click Pause", "wait 5");
+        Do("click Objective Next", "click Pause");
+        var enemiesAt = Enemies.Select(e => e.transform.position).ToArray();
+        Do("wait 5");
         Assert.Equal(0, Time.timeScale);
         Assert.True(On("Pause Menu"));
         Assert.Equal(100, PlayerReaction.playerHealth);
+        Assert.Equal(enemiesAt, Enemies.Select(e => e.transform.position));
         Do("slide Volume 0.25", "wait 0.1");
         Assert.Equal(0.25f, Get("Main Camera").GetComponent<AudioSource>().volume);
         Do("click Resume");
