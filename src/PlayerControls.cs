@@ -168,7 +168,7 @@ public class PlayerControls : MonoBehaviour
         yield return new WaitForSeconds(0.9f);
 
         GameObject.FindGameObjectWithTag("MainCamera").GetComponent<AudioSource>().PlayOneShot(hitSound);
-        GameObject fireBallClone = Instantiate(fireBall, fireBallPosition.transform.position, Quaternion.identity);
+        Instantiate(fireBall, fireBallPosition.transform.position, Quaternion.identity);
         energyBody.SetActive(false);
     }
 
