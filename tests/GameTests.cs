@@ -180,7 +180,7 @@ public class GameTests
     public void FirstCutSceneRunsItsPhasesThenLoadsTheLevel()
     {
         Open("Menu");
-        Do("click Play", "click Next", "click Level 1", "wait 0.02");
+        Do("click Play", "click Next", "click Level 1", "wait " + Engine.frame);
         Assert.True(On("Cut Scene 1"));
         Do("wait 6.9");
         Assert.Equal(1, Time.timeScale);
@@ -210,7 +210,7 @@ public class GameTests
     public void LaterCutScenesShowLoadingOnTime(int level, float seconds)
     {
         Open("Menu", prefs: ("Levels Unlocked", level));
-        Do("click Play", "click Next", "click Level " + level, "wait 0.02");
+        Do("click Play", "click Next", "click Level " + level, "wait " + Engine.frame);
         Assert.True(On("Cut Scene " + level));
         Do("wait " + (seconds - 0.1f));
         Assert.False(On("Loading"));
